@@ -90,14 +90,19 @@ public class JobTests {
 			Ad.AnswerLoads (true);
 			adManager.RequestInterstitial ();
 			adManager.ShowInterstitial ();
+		});
+		Assert.Equal (1, Count (output, "GA - Ad Request Sent - Interstitial"));
+		Assert.Contains ("GA - Ad Shown - Interstitial", output);
+		Assert.Contains ("InterstitialAd on screen", output);
+
+		output = Output (() => {
 			Ad.CloseShown (false);
 			adManager.RequestInterstitial ();
 			Ad.AnswerLoads (true);
 			adManager.ShowInterstitial ();
 		});
-		Assert.Equal (2, Count (output, "GA - Ad Request Sent - Interstitial"));
-		Assert.Equal (1, Count (output, "GA - Ad Shown - Interstitial"));
-		Assert.Equal (1, Count (output, "InterstitialAd on screen"));
+		Assert.Contains ("GA - Ad Request Sent - Interstitial", output);
+		Assert.DoesNotContain ("on screen", output);
 	}
 
 	[Fact]

@@ -71,7 +71,10 @@ public class AdmobAdManager : MonoBehaviour {
 		if (!interstitialLoaded && !interstitialLoading) {
 			Debug.Log ("Admob  - Request interstitial");
 			GAHelper.LogEvent ("Ad Request Sent - Interstitial");
-			// Create an interstitial.
+			// Destroy the previous interstitial, then create a new one.
+			if(interstitial != null){
+				interstitial.Destroy ();
+			}
 			interstitial = new InterstitialAd(interstitialId);
 
 			// Create an empty ad request.
@@ -94,7 +97,8 @@ public class AdmobAdManager : MonoBehaviour {
 				Debug.Log ("Admob  - Show interstitial");
 				GAHelper.LogEvent ("Ad Shown - Interstitial");
 				interstitial.Show ();	
-				// The closed handler removes itself, so each show adds exactly one subscription.
+				// Removed first, so a second show before the close keeps exactly one subscription.
+				interstitial.OnAdClosed -= OnInterstitialClosed;
 				interstitial.OnAdClosed += OnInterstitialClosed;
 			}
 		}
@@ -176,6 +180,9 @@ public class AdmobAdManager : MonoBehaviour {
 			GAHelper.LogEvent ("Ad Shown  - Video");
 			rewardedAd.Show ();
 
+			// Removed first, so a second show before the close keeps exactly one subscription each.
+			rewardedAd.OnAdClosed -= RewardedVideoClosed;
+			rewardedAd.OnAdRewarded -= RewardedVideoGiveReward;
 			rewardedAd.OnAdClosed += RewardedVideoClosed;
 			rewardedAd.OnAdRewarded += RewardedVideoGiveReward;
 		}
@@ -183,6 +190,7 @@ public class AdmobAdManager : MonoBehaviour {
 		
 	void RewardedVideoClosed(object o, EventArgs e){
 		rewardedAd.OnAdClosed -= RewardedVideoClosed;
+		rewardedAd.OnAdRewarded -= RewardedVideoGiveReward;
 		Debug.Log ("Admob  - Rewarded video closed");
 
 		videoLoaded = false;

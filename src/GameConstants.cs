@@ -27,16 +27,16 @@ public class GameConstants : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Year, month and day-of-year are each compared separately; with nothing stored all three read
-	/// 0, so every call increments.
+	/// Year, month and day-of-year are each compared separately, and a later year passes all three;
+	/// with nothing stored all three read 0, so every call increments.
 	/// </summary>
 	public static void IncrementRateUsCounter(){
 	
 		if (System.DateTime.Now.Year >= GameConstants.YearRatePopupShown) {
 		
-			if (System.DateTime.Now.Month >= GameConstants.MonthRatePopupShown) {
+			if (System.DateTime.Now.Year > GameConstants.YearRatePopupShown || System.DateTime.Now.Month >= GameConstants.MonthRatePopupShown) {
 			
-				if (System.DateTime.Now.DayOfYear > GameConstants.DateRatePopupShown) {
+				if (System.DateTime.Now.Year > GameConstants.YearRatePopupShown || System.DateTime.Now.DayOfYear > GameConstants.DateRatePopupShown) {
 				
 					GameConstants.RateUsCounter++;
 				}

@@ -112,13 +112,16 @@ public class JobTests {
 			adManager.RequestRewardedVideo ();
 			adManager.RequestRewardedVideo ();
 			Ad.AnswerLoads (true);
+			Ad.CloseShown (false);
+			adManager.RequestRewardedVideo ();
+			Ad.AnswerLoads (true);
 			Ad.CloseShown (true);
 			adManager.RequestRewardedVideo ();
 			Ad.AnswerLoads (true);
 			Ad.CloseShown (true);
 		});
-		Assert.Equal (2, Count (output, "GA - Ad Request Sent - Video"));
-		Assert.Equal (2, Count (output, "GA - Ad Shown  - Video"));
+		Assert.Equal (3, Count (output, "GA - Ad Request Sent - Video"));
+		Assert.Equal (3, Count (output, "GA - Ad Shown  - Video"));
 		Assert.Equal (300, PlayerPrefs.GetInt ("Coins"));
 	}
 

@@ -180,7 +180,7 @@ public class AdmobAdManager : MonoBehaviour {
 			GAHelper.LogEvent ("Ad Shown  - Video");
 			rewardedAd.Show ();
 
-			// Removed first, so a second show before the close keeps exactly one subscription each.
+			// Removed first, so a second show, or a reward handler left by an early close, keeps one of each.
 			rewardedAd.OnAdClosed -= RewardedVideoClosed;
 			rewardedAd.OnAdRewarded -= RewardedVideoGiveReward;
 			rewardedAd.OnAdClosed += RewardedVideoClosed;
@@ -190,7 +190,6 @@ public class AdmobAdManager : MonoBehaviour {
 		
 	void RewardedVideoClosed(object o, EventArgs e){
 		rewardedAd.OnAdClosed -= RewardedVideoClosed;
-		rewardedAd.OnAdRewarded -= RewardedVideoGiveReward;
 		Debug.Log ("Admob  - Rewarded video closed");
 
 		videoLoaded = false;
